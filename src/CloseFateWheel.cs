@@ -1,0 +1,6 @@
+/// <summary>
+/// 点击关闭命运之轮
+/// </summary>
+public class CloseFateWheel : CloseResumeToggle<MainMenu, FateWheel>
+{
+}

@@ -1,0 +1,7 @@
+public class CloseGameEndAccount : CloseResumeToggle<ShowDia, CloseAccount>
+{
+    /// <summary>
+    /// Overrides the next operation for ShowDia to Show.
+    /// </summary>
+    protected override NextOperate _nextOperate => NextOperate.Show;
+}

@@ -1,0 +1,4 @@
+/// <summary>
+/// Marker event with no payload.
+/// </summary>
+public class NewGameStart : GameEvent { }

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// 打开天赋选择界面
+/// </summary>
+public class ShowTalentSelect : ShowPauseToggle<MainMenu, TalentSelect>
+{
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Currently holds no behaviour.
+/// </summary>
+public class UIAnimation : MonoBehaviour
+{
+    
+}
