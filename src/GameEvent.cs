@@ -1,4 +1,11 @@
 /// <summary>
+/// Base of every event sent through EventSystemManager.
+/// </summary>
+public abstract class GameEvent
+{
+}
+
+/// <summary>
 /// 玩家死亡事件
 /// </summary>
 public class PlayerDeadEvent : GameEvent

@@ -67,7 +67,7 @@ public class Player
 
     /// <summary>
     /// Keeps _adEffectInit and _talentEffectInit at 0 before setting points, so earlier bonuses
-    /// from the previous run are dropped.
+    /// and a pending direct jump from the previous run are dropped.
     /// </summary>
     public void Init(GameInitValueAndLimit remainingAttributeCount)
     {
@@ -78,6 +78,7 @@ public class Player
         _adEffectInit        = 0;
         AvailableAttributeCount = remainingAttributeCount.DefaultInitAgnPt;
         Events.Clear();
+        _previousEventDirectJump = null;
     }
 
     public void WatchAd()
@@ -341,7 +342,6 @@ public class Player
         MonoSingle<AchievementPrompt>.Instance.ShowAchievement(list);
         foreach (var achievement in list)
         {
-            player.Data.AvailableAgnPtValue += achievement.EffectValue;
             SingleBase<PlayerEvent>.Instance.UpAchievement(achievement);
         }
     }

@@ -58,7 +58,13 @@ public class SDKManager : MonoSingle<SDKManager>
         // The channel must be chosen before any other component calls CheckFangChenMi or reads
         // Channel.
         InitSdk();
+        Channel.OnInit();
         StartCoroutine(LoadAdData());
+    }
+
+    private void OnApplicationQuit()
+    {
+        Channel.OnApplicationQuit();
     }
 
     private void InitSdk()

@@ -46,6 +46,7 @@ public class SceneLoad: MonoSingle<SceneLoad>
 
     private void Start()
     {
+        MonoSingle<EventSystemManager>.Instance.Register<LoadDataSuccess>(e => StartCoroutine(LoadGameScene()));
     }
 
     public IEnumerator LoadGameScene()

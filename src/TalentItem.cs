@@ -85,6 +85,7 @@ public class TalentItem : MonoBehaviour
     {
         _selectButton.onClick.AddListener(OnChange);
         _showDesButton.onClick.AddListener(ShowTalentInfo);
+        _selectButton.GetComponent<ShowTalentDecButton>().Register(this);
         // Each flip runs two halves of _time, so halving here keeps the whole flip at the
         // inspector value; Awake runs once, so the halving is never repeated.
         _time /= 2;

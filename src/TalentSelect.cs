@@ -86,14 +86,8 @@ public class TalentSelect : UIBase
         // Only rerolls when no card is mid-flip, since OnReset refuses to flip an active card.
         if (_talentUIs.All(item => !item.IsActive))
         {
+            // Every ad is counted; the pool-1 cards it guarantees are capped at the slot count.
             _lookAdCount++;
-
-            // Each reroll adds one guaranteed pool-1 card, capped at the slot count; with 3 slots,
-            // a fourth reroll still gives 3.
-            if (_lookAdCount>_talentUIs.Count)
-            {
-                _lookAdCount = _talentUIs.Count;
-            }
             _talentUIs.ForEach(talentUIItem =>
             {
                 talentUIItem.OnReset(true);
@@ -129,13 +123,9 @@ public class TalentSelect : UIBase
 
         if (_lookAdCount >0)
         {
-            if (_lookAdCount>_talentUIs.Count)
-            {
-                _lookAdCount = _talentUIs.Count;
-            }
-            // After rerolls, _lookAdCount talents come from pool 1 by weighted draw, so the first
-            // reroll guarantees one.
-            SingleBase<RandomTool>.Instance.GetWightRandomListTwo<Talent>(MonoSingle<LoadAllData>.Instance.LevelTalents[1], _lookAdCount).ForEach(talent =>
+            // After rerolls, _lookAdCount talents (at most one per slot) come from pool 1 by
+            // weighted draw, so the first reroll guarantees one.
+            SingleBase<RandomTool>.Instance.GetWightRandomListTwo<Talent>(MonoSingle<LoadAllData>.Instance.LevelTalents[1], System.Math.Min(_lookAdCount, _talentUIs.Count)).ForEach(talent =>
             {
                 _talents.Add(talent);
             });

@@ -64,5 +64,6 @@ public class TapSdkLogin : MonoSingle<TapSdkLogin>
         var profile = await TapLogin.FetchProfile();
         UserProfile = profile;
         TipQueue.ShowTipAction("TapTap 登录成功");
+        await MonoSingle<UIManager>.Instance._allUIs[typeof(UserAgreement)].OnHide();
     }
 }

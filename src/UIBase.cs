@@ -120,9 +120,8 @@ public abstract class UIBase : MonoBehaviour
 
     public async Task OnPause(NextOperate nextOperate)
     {
-        // Only Pause keeps the panel open with its music faded; any other value hides it
-        // completely.
-        if (nextOperate == NextOperate.Pause)
+        // Show (a pop-up opens over the panel) keeps it open with its music faded; Close hides it.
+        if (nextOperate == NextOperate.Show)
         {
             Pause();
         }

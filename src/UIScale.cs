@@ -1,3 +1,4 @@
+using DG.Tweening;
 using NaughtyAttributes;
 using UnityEngine;
 using UnityEngine.UI;
@@ -37,5 +38,31 @@ public class UIScale : MonoBehaviour
         {
             _canvasGroup.alpha = 0;
         }
+    }
+
+    /// <summary>
+    /// Grows from the start scale to full size and shows the panel.
+    /// </summary>
+    public void ScaleIn()
+    {
+        _canvasGroup.alpha = 1;
+        _canvasGroup.interactable = true;
+        _canvasGroup.blocksRaycasts = true;
+        _rect.localScale = _startScale;
+        _rect.DOScale(Vector3.one, _animTime);
+    }
+
+    /// <summary>
+    /// Shrinks back to the start scale, then hides the panel unless it was shown again meanwhile.
+    /// </summary>
+    public void ScaleOut()
+    {
+        _rect.DOScale(_startScale, _animTime).OnComplete(() =>
+        {
+            if (!_anchorUI.IsShowing)
+            {
+                CanvasGroupExtendTool.Disable(_canvasGroup);
+            }
+        });
     }
 }

@@ -57,12 +57,14 @@ public class UserAgreement : UIBase
             _isAgree = false;
             _agreeToggleImage.sprite = _unSelectSprite;
             _tapLogin.CantLogin();
+            PlayerPrefs.DeleteKey(ApplicationConst.UserAgreement);
         }
         else
         {
             _isAgree = true;
             _agreeToggleImage.sprite = _selectSprite;
             _tapLogin.CanLogin();
+            PlayerPrefs.SetInt(ApplicationConst.UserAgreement, 1);
         }
     }
 }

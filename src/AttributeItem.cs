@@ -1,0 +1,5 @@
+public class AttributeItem
+{
+    //属性名
+    public string Name;
+}

@@ -1,0 +1,6 @@
+using System.Collections.Generic;
+
+public class AttributeList
+{
+    public Dictionary<int, AttributeItem> Attributes;
+}

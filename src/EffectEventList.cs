@@ -1,0 +1,6 @@
+using System.Collections.Generic;
+
+public class EffectEventList
+{
+    public Dictionary<int, EffectEvent> GameEvents;
+}
