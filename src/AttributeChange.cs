@@ -63,4 +63,9 @@ public abstract class AttributeChange : UIBase
         _remainCount.text = value.ToString();
     }
 
+    private void OnDestroy()
+    {
+        SingleBase<PlayerEvent>.Instance.RemainingAttributeCountChange -= PlayerRemainingAttributeCountChange;
+    }
+
 }

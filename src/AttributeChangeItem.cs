@@ -72,6 +72,11 @@ public class AttributeChangeItem : MonoBehaviour
         AttributeChange.MoreAttribute += NoRemainAttribute;
     }
 
+    private void OnDestroy()
+    {
+        AttributeChange.MoreAttribute -= NoRemainAttribute;
+    }
+
     private void NoRemainAttribute(bool haveRemain)
     {
         CheckCanChange();

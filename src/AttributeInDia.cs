@@ -39,6 +39,11 @@ public class AttributeInDia : MonoBehaviour
         _typeId = (int)_Type;
     }
 
+    private void OnDestroy()
+    {
+        SingleBase<PlayerEvent>.Instance.PlayerAttributeChange -= UpDatePlayerAttribute;
+    }
+
     private void UpDatePlayerAttribute(int typeId, int value, int change, bool isFirst)
     {
         if (typeId == _typeId)

@@ -65,6 +65,9 @@
 
         private bool _isGaming = false;
 
+        private IUnRegister _newGameStart;
+        private IUnRegister _playerDead;
+
         private void Awake()
         {
             _autoDiaButton.onClick.AddListener(StartAutoRead);
@@ -72,10 +75,15 @@
         }
         private void Start()
         {
-            MonoSingle<EventSystemManager>.Instance.Register<NewGameStart>(EnableNext);
-            MonoSingle<EventSystemManager>.Instance.Register<PlayerDeadEvent>(DisableNext);
+            _newGameStart = MonoSingle<EventSystemManager>.Instance.Register<NewGameStart>(EnableNext);
+            _playerDead = MonoSingle<EventSystemManager>.Instance.Register<PlayerDeadEvent>(DisableNext);
 
             SetButton(false);
+        }
+        private void OnDestroy()
+        {
+            _newGameStart?.UnRegister();
+            _playerDead?.UnRegister();
         }
 
         public void SetButton(bool autoRead)
@@ -130,7 +138,7 @@
     }
 
     /// <summary>
-    /// On death the coroutine stops and the start button is disabled.
+    /// On death auto-read stops as StopRead stops it, and the start button is disabled.
     /// </summary>
     private void DisableNext(PlayerDeadEvent playerDead)
     {
@@ -138,6 +146,9 @@
         {
             StopCoroutine(_autoRead);
         }
+        _isAuto = false;
+        GameState.AutoRead = false;
+        SetButton(false);
         _autoDiaButton.interactable = false;
     }
 

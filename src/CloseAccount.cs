@@ -27,6 +27,8 @@ public class CloseAccount : BannerAndRewardUI
     private CloseGameEndAccount _close;
 
     private int _getExp;
+
+    private IUnRegister _playerDead;
     protected override CsjBannerAndReward GetCsjBannerAndReward()
     {
         return new CsjBannerAndReward(this, MonoSingle<SDKManager>.Instance.CloseAccountBanner, MonoSingle<SDKManager>.Instance.CloseAccountReward, ByteDance.Union.AdOrientation.Vertical, "three exp");
@@ -41,7 +43,12 @@ public class CloseAccount : BannerAndRewardUI
     protected override void Register()
     {
         MonoSingle<UIManager>.Instance.Register(this);
-        MonoSingle<EventSystemManager>.Instance.Register<PlayerDeadEvent>(WhenPlayerDead);
+        _playerDead = MonoSingle<EventSystemManager>.Instance.Register<PlayerDeadEvent>(WhenPlayerDead);
+    }
+
+    private void OnDestroy()
+    {
+        _playerDead.UnRegister();
     }
 
     private void WhenPlayerDead(PlayerDeadEvent deadEvent)

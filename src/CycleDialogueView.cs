@@ -91,7 +91,7 @@ using UnityEngine.UI;
                 }
 
             }
-            if (touch.phase == TouchPhase.Canceled)
+            if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled)
             {
                 GameState.IsPress = false;
             }

@@ -64,6 +64,7 @@ public class GameAttributeChange : AttributeChange
         Player _player = MonoSingle<PlayerManager>.Instance.Player;
         _player.ResetGamingAttribute();
         var _availableAttCount = _player.AvailableAttributeCount;
+        System.Random random = new System.Random();
         int GetRandom(int total_attribute, int index)
         {
             var result = 0;
@@ -75,7 +76,6 @@ public class GameAttributeChange : AttributeChange
                 }
                 else
                 {
-                    System.Random random = new System.Random();
                     // This is already integer division: 17 points with index 5 gives 3, and
                     // Next(0, 3) then rolls 0 to 2.
                     int random_between = (int)Math.Floor((decimal)(total_attribute / index));

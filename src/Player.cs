@@ -239,9 +239,11 @@ public class Player
                     .Where(effectEvent => 
                                MonoSingle<LoadAllData>.Instance.EventList.GameEvents[effectEvent].AttributeConditions[0].UpToCondition(this)
                             && MonoSingle<LoadAllData>.Instance.EventList.GameEvents[effectEvent].AttributeConditions[1].UpToCondition(this));
-            // If no candidate qualifies, the array is empty and Random.Next(0, 0) returns 0, so
-            // indexing it throws.
-            effectEvent = MonoSingle<LoadAllData>.Instance.EventList.GameEvents[GetIdByDirectCheck(candidateEvents.ToArray())];
+            // If no candidate qualifies, the event is drawn as usual.
+            var candidates = candidateEvents.ToArray();
+            effectEvent = candidates.Length > 0
+                ? MonoSingle<LoadAllData>.Instance.EventList.GameEvents[GetIdByDirectCheck(candidates)]
+                : SingleBase<GetNextEvent>.Instance.GetEvent(this);
         }
         else
         {

@@ -4,16 +4,31 @@ public class PlayerManager : MonoSingle<PlayerManager>
 {
     public Player Player { get; private set; }
 
+    private IUnRegister _selectTalent;
+
     /// <summary>
     /// InitPlayer needs GameInitValueAndLimit, so this Start assumes loading has finished.
     /// </summary>
     private void Start()
     {
-        MonoSingle<EventSystemManager>.Instance.Register<SelectTalentEvent>(AddTalent);
+        _selectTalent = MonoSingle<EventSystemManager>.Instance.Register<SelectTalentEvent>(AddTalent);
         SingleBase<PlayerEvent>.Instance.ChangeAttribute = ChangeAttribute;
         InitPlayer();
 
         MonoSingle<SceneLoad>.Instance.SceneLoadEndEvent   += Player.CheckLoginDayAchievement;
+    }
+
+    /// <summary>
+    /// Takes this player off the handlers that outlive the scene.
+    /// </summary>
+    private void OnDestroy()
+    {
+        _selectTalent?.UnRegister();
+        if (Player != null)
+        {
+            AutoNext.NextAction -= Player.RunNext;
+            MonoSingle<SceneLoad>.Instance.SceneLoadEndEvent -= Player.CheckLoginDayAchievement;
+        }
     }
 
     /// <summary>

@@ -23,21 +23,28 @@ public class ShowDia : UIBase
     bool _showTiping;
     Coroutine _cancellationTip;
     bool _playerIsDead;
+    IUnRegister _playerDead;
     WaitForSeconds _wait = new WaitForSeconds(3f);
 
     protected override void Awake()
     {
         base.Awake();
         // Subscribed in Awake rather than Show, so events raised before the first Show still reach
-        // the view; nothing here unsubscribes.
+        // the view; OnDestroy unsubscribes.
         SingleBase<PlayerEvent>.Instance.MeetNewEvent += ShowNewDia;
+    }
+
+    private void OnDestroy()
+    {
+        SingleBase<PlayerEvent>.Instance.MeetNewEvent -= ShowNewDia;
+        _playerDead.UnRegister();
     }
 
     protected override void Register()
     {
         MonoSingle<UIManager>.Instance.Register<ShowDia>(this);
 
-        MonoSingle<EventSystemManager>.Instance.Register<PlayerDeadEvent>(WhenFirstDead);
+        _playerDead = MonoSingle<EventSystemManager>.Instance.Register<PlayerDeadEvent>(WhenFirstDead);
     }
 
     public void ShowNewDia(int lifetime, EffectEvent effectEvent)

@@ -155,6 +155,7 @@ public class TalentItem : MonoBehaviour
         _front.SetActive(true);
         _back.SetActive(false);
         _textDes.transform.parent.gameObject.SetActive(false);
+        CardInfo(false);
     }
     private void OnChange()
     {

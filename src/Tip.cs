@@ -23,6 +23,8 @@ public class Tip : UIBase
 
     private bool _isShowing;
 
+    private IUnRegister _tipPrompt;
+
     protected override void Awake()
     {
         base.Awake();
@@ -34,7 +36,12 @@ public class Tip : UIBase
     protected override void Register()
     {
         UIManager.Instance.Register(this);
-        EventSystemManager.Instance.Register<TipPromptEvent>(ShowTip);
+        _tipPrompt = EventSystemManager.Instance.Register<TipPromptEvent>(ShowTip);
+    }
+
+    private void OnDestroy()
+    {
+        _tipPrompt.UnRegister();
     }
 
     private void ShowTip(TipPromptEvent tipText)

@@ -16,7 +16,7 @@ public class TipBreathe : TipItem
     protected override void Update()
     {
         base.Update();
-        _canvasGroup.alpha = _curve.Evaluate(Mathf.Repeat(_animTime, _showTime));
+        _canvasGroup.alpha = _curve.Evaluate(Mathf.Repeat(_showTime, _animTime));
 
         if (_willHide && _canvasGroup.alpha == 0)
             BackPool(this);

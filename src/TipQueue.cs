@@ -20,7 +20,7 @@ public class TipQueue : MonoBehaviour
 
     /// <summary>
     /// The static hooks let other code show tips without a reference. Each Awake adds this
-    /// instance's handlers to them.
+    /// instance's handlers to them, and OnDestroy takes them off again.
     /// </summary>
     private void Awake()
     {
@@ -30,6 +30,12 @@ public class TipQueue : MonoBehaviour
         _tips = new Dictionary<TipType, Stack<TipItem>>();
         _tips.Add(TipType.Breathe, new Stack<TipItem>());
         _tips.Add(TipType.UpSlider, new Stack<TipItem>());
+    }
+
+    private void OnDestroy()
+    {
+        ShowTipAction -= ShowSliderTip;
+        ShowBreatheTipAction -= ShowBreathe;
     }
 
     public static Action<string> ShowTipAction = delegate { };
@@ -47,8 +53,8 @@ public class TipQueue : MonoBehaviour
     {
         _tips[tipItem.Type].Push(tipItem);
         tipItem.gameObject.SetActive(false);
-        // The counter resets only when the returned tip's index equals the current count.
-        if (tipItem.Index == _showCount)
+        // The counter resets when the newest slider tip (the one shown last) comes back.
+        if (tipItem.Index == _showCount - 1)
             _showCount = 0;
     }
 

@@ -116,6 +116,14 @@ public abstract class UIBase : MonoBehaviour
         {
             await FadeMask.Instance.FadeIn(CanvasGroup);
         }
+
+        // A panel with neither a fade nor a scale is shown at once.
+        if (!_isFade && !_isScale)
+        {
+            CanvasGroup.alpha = 1;
+            CanvasGroup.interactable = true;
+            CanvasGroup.blocksRaycasts = true;
+        }
     }
 
     public async Task OnPause(NextOperate nextOperate)

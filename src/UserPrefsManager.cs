@@ -23,6 +23,11 @@ public class UserPrefsManager : MonoSingle<UserPrefsManager>
         SingleBase<PlayerEvent>.Instance.UpAchievement += PlayerAddAgnPtValue;
         SingleBase<PlayerEvent>.Instance.MeetNewEvent += PlayerNewEvent;
     }
+    private void OnDestroy()
+    {
+        SingleBase<PlayerEvent>.Instance.UpAchievement -= PlayerAddAgnPtValue;
+        SingleBase<PlayerEvent>.Instance.MeetNewEvent -= PlayerNewEvent;
+    }
 
     #endregion
     /// <summary>
@@ -118,8 +123,17 @@ public class UserPrefsManager : MonoSingle<UserPrefsManager>
 
         //接口读取
         string _content = ES3.Load<string>("playerdata");
-        PlayerData data = JsonConvert.DeserializeObject<PlayerData>(_content);
-        // A save whose Attributes are null counts as missing and gets replaced.
+        PlayerData data;
+        try
+        {
+            data = JsonConvert.DeserializeObject<PlayerData>(_content);
+        }
+        catch (JsonException)
+        {
+            data = null;
+        }
+        // A save that is not valid JSON, or whose Attributes are null, counts as missing and gets
+        // replaced.
         if (data != null && data.Attributes != null)
         {
             var currTimeStamp = TimeTool.GetTimeStamp(true) - data.LastLoginTimestamp;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using System.Threading;
 using Newtonsoft.Json.Linq;
@@ -42,6 +43,13 @@ public class PageJobs
         Assert.Equal("fill 0.4", Text(show, "FateWheel/Bg/ExpBar"));
         game.Quit();
         Assert.Equal(4, (int)game.Save["ExperienceValue"]);
+
+        // A save that is not JSON is made anew.
+        File.WriteAllText(Path.Combine(game.Dir, "SaveFile.es3"), "{\"playerdata\":\"{\\\"Level\\\":1,\"}");
+        game.Start();
+        Assert.Equal("主菜单", Text(game.Show(), "MainMenu/Bg/Title"));
+        game.Quit();
+        Assert.Equal((0, 1), ((int)game.Save["Level"], (int)game.Save["LoginDayCount"]));
     }
 
     [Fact]

@@ -222,6 +222,18 @@ public class RuleTests
             Thread.Sleep(1100);
             Booted.OnHost(() => player.RunNext());
             Assert.Equal(new[] { 7001 }, player.Events);
+
+            // A jump none of whose targets' conditions hold gives the week's draw.
+            start.DirectJumpEvents = new[] { 7002 };
+            SingleBase<EventContainer>.Instance.AddEffectEvent(Event(7005, 1_000_000, TimeConditionType.Equal, 71));
+            SingleBase<EventContainer>.Instance.GroupAllDay();
+            Booted.OnHost(() => player.Init(Limits));
+            Week(player, 70);
+            Thread.Sleep(1100);
+            Booted.OnHost(() => player.RunNext());
+            Thread.Sleep(1100);
+            Booted.OnHost(() => player.RunNext());
+            Assert.Equal(new[] { 7001, 7005 }, player.Events);
         }
         finally
         {

@@ -188,9 +188,11 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>OnDestroy, for a component that had its Awake, before it is marked destroyed.</summary>
         static void Kill(Object o)
         {
             if (o.destroyed) return;
+            if (o is MonoBehaviour m && m.awoken) Send(m, "OnDestroy");
             o.destroyed = true;
             if (o is Component c)
             {
@@ -199,7 +201,11 @@ namespace UnityEngine
             }
             if (o is not GameObject g) return;
             foreach (var child in g.transform.children.ToArray()) Kill(child.gameObject);
-            foreach (var comp in g.components) comp.destroyed = true;
+            foreach (var comp in g.components.ToArray())
+            {
+                if (comp is MonoBehaviour b && b.awoken && !b.destroyed) Send(b, "OnDestroy");
+                comp.destroyed = true;
+            }
             g.transform.Link(null);
             objects.Remove(g);
         }
