@@ -5,7 +5,6 @@ using System.Collections;
 
 public class Tip : UIBase
 {
-    private RectTransform _rect;
     private Image _image;
     [SerializeField]
     private Text _text;
@@ -28,7 +27,6 @@ public class Tip : UIBase
     protected override void Awake()
     {
         base.Awake();
-        _rect = GetComponent<RectTransform>();
         _image = Bg.GetComponent<Image>();
         _canvasGroup = GetComponent<CanvasGroup>();
     }

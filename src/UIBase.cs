@@ -15,7 +15,7 @@ public abstract class UIBase : MonoBehaviour
     [SerializeField] [BoxGroup("显示设置")] [ShowIf("IsScale")]
     private UIScale _scale;
 
-    protected RectTransform gi;
+    protected RectTransform _rect;
 
     protected RectTransform Bg;
 
@@ -38,7 +38,7 @@ public abstract class UIBase : MonoBehaviour
 
     public CanvasGroup CanvasGroup { get; private set; }
 
-    public RectTransform Rect => gi;
+    public RectTransform Rect => _rect;
 
     public bool IsShowing { get; protected set; }
 
@@ -53,7 +53,7 @@ public abstract class UIBase : MonoBehaviour
             Bg = GetComponent<RectTransform>();
         }
 
-        gi = GetComponent<RectTransform>();
+        _rect = GetComponent<RectTransform>();
         CanvasGroup = GetComponent<CanvasGroup>();
         if (_scale != null)
         {
