@@ -22,7 +22,7 @@ public class ResetAttribute : BannerAndRewardUI
 
     protected override CsjBannerAndReward GetCsjBannerAndReward()
     {
-        return new CsjBannerAndReward(this, MonoSingle<SDKManager>.Instance.FadeWheelBanner, MonoSingle<SDKManager>.Instance.FadeWheelReward, ByteDance.Union.AdOrientation.Vertical, "reset att");
+        return new CsjBannerAndReward(this, MonoSingle<SDKManager>.Instance.FateWheelBanner, MonoSingle<SDKManager>.Instance.FateWheelReward, ByteDance.Union.AdOrientation.Vertical, "reset att");
     }
 
     /// <summary>

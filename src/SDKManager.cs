@@ -22,9 +22,9 @@ public class SDKManager : MonoSingle<SDKManager>
     public string LevelUpBanner => GetSdkAdId("SDK_AD_ID_011");
 
 
-    public string FadeWheelReward => GetSdkAdId("SDK_AD_ID_010");
+    public string FateWheelReward => GetSdkAdId("SDK_AD_ID_010");
 
-    public string FadeWheelBanner => GetSdkAdId("SDK_AD_ID_009");
+    public string FateWheelBanner => GetSdkAdId("SDK_AD_ID_009");
 
 
     public string TalentSelectBanner => GetSdkAdId("SDK_AD_ID_001");
