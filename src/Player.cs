@@ -69,14 +69,14 @@ public class Player
     /// Keeps _adEffectInit and _talentEffectInit at 0 before setting points, so earlier bonuses
     /// and a pending direct jump from the previous run are dropped.
     /// </summary>
-    public void Init(GameInitValueAndLimit remainingAttributeCount)
+    public void Init(GameInitValueAndLimit initValueAndLimit)
     {
         Debug.Log("player init");
-        SurvivalTime                 = remainingAttributeCount.InitTime;
+        SurvivalTime                 = initValueAndLimit.InitTime;
         IsDead               = false;
         _talentEffectInit    = 0;
         _adEffectInit        = 0;
-        AvailableAttributeCount = remainingAttributeCount.DefaultInitAgnPt;
+        AvailableAttributeCount = initValueAndLimit.DefaultInitAgnPt;
         Events.Clear();
         _previousEventDirectJump = null;
     }
