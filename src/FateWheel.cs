@@ -70,7 +70,7 @@ public class FateWheel : AttributeChange
         var levelItemsDict = MonoSingle<LoadAllData>.Instance.LevelData.Levels;
         // Example: 30 experience against 120 needed gives 0.25; 150 against 120 gives 1.25, which
         // clamps to a full bar and lets the player level up.
-        float percnet = (float)playerData.ExperienceValue / (float)levelItemsDict[playerData.Level].NextLevelExperienceValue;
+        float percnet = (float)playerData.ExperienceValue / levelItemsDict[playerData.Level].NextLevelExperienceValue;
         _expSlider.fillAmount = Mathf.Clamp01(percnet);
 
         _levelText.text = string.Format("LV.{0}", playerData.Level);

@@ -76,9 +76,9 @@ public class GameAttributeChange : AttributeChange
                 }
                 else
                 {
-                    // This is already integer division: 17 points with index 5 gives 3, and
-                    // Next(0, 3) then rolls 0 to 2.
-                    int random_between = (int)Math.Floor((decimal)(total_attribute / index));
+                    // Integer division: 17 points with index 5 give 3, and Next(0, 3) then rolls 0
+                    // to 2.
+                    int random_between = total_attribute / index;
 
                     result = random.Next(0, random_between);
 

@@ -91,7 +91,7 @@ public abstract class ScrollViewItem<D> : MonoBehaviour where D : IData
         {
             if (!transform.parent.GetChild(i).gameObject.activeSelf)
                 continue;
-            return transform.parent.GetChild(i) == transform ? true : false;
+            return transform.parent.GetChild(i) == transform;
         }
         return false;
     }
@@ -102,7 +102,7 @@ public abstract class ScrollViewItem<D> : MonoBehaviour where D : IData
         {
             if (!transform.parent.GetChild(i).gameObject.activeSelf)
                 continue;
-            return transform.parent.GetChild(i) == transform ? true : false;
+            return transform.parent.GetChild(i) == transform;
         }
         return false;
     }

@@ -39,7 +39,7 @@ public class TapSdkLogin : MonoSingle<TapSdkLogin>
     {
         try
         {
-            var accessToken = await TapLogin.Login();
+            await TapLogin.Login();
             Debug.Log("TapTap 登录成功");
         }
         catch (Exception e)
@@ -61,8 +61,7 @@ public class TapSdkLogin : MonoSingle<TapSdkLogin>
         }
 
         // The profile is only fetched after a successful login; UserProfile stays null until then.
-        var profile = await TapLogin.FetchProfile();
-        UserProfile = profile;
+        UserProfile = await TapLogin.FetchProfile();
         TipQueue.ShowTipAction("TapTap 登录成功");
         await MonoSingle<UIManager>.Instance._allUIs[typeof(UserAgreement)].OnHide();
     }
