@@ -9,14 +9,14 @@ using Xunit;
 using static Game;
 
 /// <summary>
-/// One test for each job of the design, played through the start program as a player would: here the jobs of the
-/// start-up, the pages before a life and the save; LifeJobs plays whole lives. Two classes, so that two games (each
-/// in its own data folder) run side by side.
+/// One test for each thing a player does, played through the start program as a player would: here the start-up,
+/// the pages before a life and the save; LifeTests plays whole lives. Two classes, so that two games (each in its own
+/// data folder) run side by side.
 /// </summary>
-public class PageJobs
+public class PageTests
 {
     [Fact]
-    public void Job01_StartUpMakesTheSaveShowsTheMenuAndReadsTheSaveLater()
+    public void StartUpMakesTheSaveShowsTheMenuAndReadsTheSaveLater()
     {
         using var game = new Game();
         game.Start();
@@ -53,7 +53,7 @@ public class PageJobs
     }
 
     [Fact]
-    public void Job02_AgreementComesFirstThenTapTapSignInClosesIt()
+    public void AgreementComesFirstThenTapTapSignInClosesIt()
     {
         using var game = new Game(agreed: false);
         game.Start();
@@ -85,7 +85,7 @@ public class PageJobs
     }
 
     [Fact]
-    public void Job03_TalentCardsAreDealtFlippedKeptAndDescribed()
+    public void TalentCardsAreDealtFlippedKeptAndDescribed()
     {
         using var game = new Game();
         game.Start();
@@ -129,7 +129,7 @@ public class PageJobs
     }
 
     [Fact]
-    public void Job04_RewardAdDealsPoolOneCardsUntilSevenRefreshes()
+    public void RewardAdDealsPoolOneCardsUntilSevenRefreshes()
     {
         var poolOne = Data("talents")["Talents"].Where(t => (int)t["RandomWeight"] == 1).Select(t => (string)t["Name"]).ToList();
         using var game = new Game();
@@ -163,7 +163,7 @@ public class PageJobs
     }
 
     [Fact]
-    public void Job05_AttributePointsFollowTalentsCapsFreePointsAndTheAd()
+    public void AttributePointsFollowTalentsCapsFreePointsAndTheAd()
     {
         using var game = new Game();
         game.Start();
@@ -250,7 +250,7 @@ public class PageJobs
     }
 
     [Fact]
-    public void Job10_FateWheelSpendsSavedPointsLevelsUpAndResets()
+    public void FateWheelSpendsSavedPointsLevelsUpAndResets()
     {
         int ad = (int)Data("achievements")["Achievements"]["1"]["1"]["EffectValue"];
         using var game = new Game();
@@ -299,7 +299,7 @@ public class PageJobs
     }
 
     [Fact]
-    public void Job11_SettingsKeepVolumesOpenLinksAndLeaveALife()
+    public void SettingsKeepVolumesOpenLinksAndLeaveALife()
     {
         using var game = new Game();
         game.Start();
@@ -330,7 +330,7 @@ public class PageJobs
     }
 
     [Fact]
-    public void Job12_TheSaveIsKeptOnRewardsAndQuitAndCountsLoginDays()
+    public void TheSaveIsKeptOnRewardsAndQuitAndCountsLoginDays()
     {
         using var game = new Game();
         game.Start();
@@ -353,12 +353,12 @@ public class PageJobs
 }
 
 /// <summary>
-/// The jobs that play whole lives: taps, auto-read, the account and achievements.
+/// The tests that play whole lives: taps, auto-read, the account and achievements.
 /// </summary>
-public class LifeJobs
+public class LifeTests
 {
     [Fact]
-    public void Job06_ALifeByTapsFollowsTheEventsAndEnds()
+    public void ALifeByTapsFollowsTheEventsAndEnds()
     {
         using var game = new Game();
         game.Start();
@@ -430,7 +430,7 @@ public class LifeJobs
     }
 
     [Fact]
-    public void Job07_AutoReadNeedsItsAdAdvancesStopsAndEnds()
+    public void AutoReadNeedsItsAdAdvancesStopsAndEnds()
     {
         using var game = new Game();
         game.Start();
@@ -462,7 +462,7 @@ public class LifeJobs
     }
 
     [Fact]
-    public void Job08_TheAccountGivesExperienceThenAgainOrTheMenu()
+    public void TheAccountGivesExperienceThenAgainOrTheMenu()
     {
         using var game = new Game();
         game.Start();
@@ -499,7 +499,7 @@ public class LifeJobs
     }
 
     [Fact]
-    public void Job09_AchievementsAreReachedBannedPaidOnceAndListed()
+    public void AchievementsAreReachedBannedPaidOnceAndListed()
     {
         var table = ((JObject)Data("achievements")["Achievements"]).Properties()
             .SelectMany(t => ((JObject)t.Value).Properties().Select(p => p.Value)).ToList();

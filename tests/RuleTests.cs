@@ -59,7 +59,7 @@ public class BootedCollection : ICollectionFixture<Booted>
 }
 
 /// <summary>
-/// The rules that the jobs rest on: the choice of events, the attribute rules of a life, achievements, login days,
+/// The rules that a game rests on: the choice of events, the attribute rules of a life, achievements, login days,
 /// level-up, and how a panel under a pop-up is paused or hidden.
 /// </summary>
 [Collection("booted")]
