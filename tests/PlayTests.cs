@@ -499,7 +499,7 @@ public class LifeTests
     }
 
     [Fact]
-    public void AchievementsAreReachedBannedPaidOnceAndListed()
+    public void AchievementsAreReachedShownInTheBannerPaidOnceAndListed()
     {
         var table = ((JObject)Data("achievements")["Achievements"]).Properties()
             .SelectMany(t => ((JObject)t.Value).Properties().Select(p => p.Value)).ToList();
